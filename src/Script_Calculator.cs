@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class Script_Calculator : MonoBehaviour
+{
+    /// <summary>
+    /// Shared by every mover; grows by acceleration each physics step and only resets on domain
+    /// reload.
+    /// </summary>
+    public static float speed = 0.2f;
+    public static float acceleration = 0.0001f;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    void FixedUpdate()
+    {
+        // At the default 50 steps per second, speed rises by 0.005 per second.
+        speed += acceleration;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
