@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    // The view spans about x -7 to 7. The first platform carries the player until a spawned one comes.
+    // The first platform carries the player until a spawned one comes.
     public static void BuildScene()
     {
         GameObject player = Make("Player", -3, -1, 1, false), platform = Make("Platform", 0, -2, 16, false, true), star = Make("Star", 0, 0, 1);

@@ -33,6 +33,6 @@ public class Script_BackgroundSpawner : MonoBehaviour
         rand = Random.Range(0.01f, 0.5f);
         temp.transform.localScale = new Vector3(rand, rand, rand);
         // Only the z component is randomised, so stars tilt in the 2D plane only.
-        temp.transform.rotation = new Quaternion(0, 0, Random.Range(0f, 45f), 1f);
+        temp.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0f, 45f));
     }
 }

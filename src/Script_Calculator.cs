@@ -3,15 +3,15 @@ using UnityEngine;
 public class Script_Calculator : MonoBehaviour
 {
     /// <summary>
-    /// Shared by every mover; grows by acceleration each physics step and only resets on domain
-    /// reload.
+    /// Shared by every mover; grows by acceleration each physics step and resets when the scene
+    /// starts.
     /// </summary>
     public static float speed = 0.2f;
     public static float acceleration = 0.0001f;
     // Start is called before the first frame update
     void Start()
     {
-
+        speed = 0.2f;
     }
 
     void FixedUpdate()

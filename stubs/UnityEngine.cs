@@ -28,7 +28,8 @@ public struct Vector3
 public struct Quaternion
 {
     public float x, y, z, w;
-    public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
+    // Turns about z alone, as the scripts do; x and y are not applied.
+    public static Quaternion Euler(float x, float y, float z) => new Quaternion { z = MathF.Sin(z * MathF.PI / 360), w = MathF.Cos(z * MathF.PI / 360) };
 }
 
 public struct Color

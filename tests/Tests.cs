@@ -8,13 +8,10 @@ using Xunit;
 // The scripts keep static state: the tests share one class, and each begins a new game.
 public class Tests
 {
-    static readonly float speed = Script_Calculator.speed;
-
     static Tests() => Engine.scenes.Add(Program.BuildScene);
 
     public Tests()
     {
-        Script_Calculator.speed = speed;
         Script_HighScore.hscore = 0;
         SceneManager.LoadScene(0);
     }
@@ -88,8 +85,8 @@ public class Tests
         deleter.transform.position = new Vector3(0, 100, 0);
         float x = first.transform.position.x;
         Engine.Frame();
-        Assert.Equal(speed + Script_Calculator.acceleration, Script_Calculator.speed, 6);
-        Assert.Equal(x - speed, first.transform.position.x, 4);
+        Assert.Equal(0.2f + Script_Calculator.acceleration, Script_Calculator.speed, 6);
+        Assert.Equal(x - 0.2f, first.transform.position.x, 4);
         GameObject one = Await("Platform(Clone)");
         Assert.InRange(Time.timeSinceLevelLoad, 5f, 5.05f);
         Assert.Equal(new Vector3(10, -2, 0), one.transform.position);
@@ -114,7 +111,7 @@ public class Tests
         Assert.Equal(10, star.transform.position.x);
         Assert.InRange(star.transform.position.y, -5, 16);
         Assert.InRange(star.transform.localScale.x, 0.01f, 0.5f);
-        Assert.InRange(star.transform.rotation.z, 0, 45);
+        Assert.InRange(star.transform.rotation.z, 0, 0.39f);
         Engine.Frame();
         float step = 10 - star.transform.position.x;
         Engine.Frame();
@@ -153,6 +150,7 @@ public class Tests
         Engine.Frame();
         Assert.DoesNotContain(player, Engine.objects);
         Engine.Frame();
+        Assert.Equal(0.2f, Script_Calculator.speed, 3);
         Assert.Equal("0", Text("Score"));
         Assert.Equal(-1, Script_Movement.mode);
         Assert.Equal(Color.blue, Find("Player").GetComponent<SpriteRenderer>().color);
